@@ -20,7 +20,7 @@ namespace DG.Tweening
 		/// <param name="target">Target to tween</param>
 		/// <param name="duration">Tween duration (if you want to set a speed-based tween you can set <code>duration</code> to a value less than 0, then use <code>SpiralOptions.SpeedBased()</code>)</param>
 		/// <param name="axis">The axis (local to world-space) along which the spiral will go.
-		/// Right (1,0,0) will set a horizontal spiral, up (0,1,0) a vertical SpiralType, forward (0,0,1) a forward/backward spiral.
+		/// Right (1,0,0) will set a horizontal spiral, up (0,1,0) a vertical spiral, forward (0,0,1) a forward/backward spiral.
 		/// You can also create your own direction (like upRight (1,1,0)).
 		/// Default: forward (0,0,1)</param>
 		/// <param name="mode">Type of rotation (default: SpiralMode.Expand)</param>
@@ -49,7 +49,7 @@ namespace DG.Tweening
 		/// <param name="target">Target to tween</param>
 		/// <param name="duration">Tween duration (if you want to set a speed-based tween you can set <code>duration</code> to a value less than 0, then use <code>SpiralOptions.SpeedBased()</code>)</param>
 		/// <param name="axis">The axis (local to world-space) along which the spiral will go.
-		/// Right (1,0,0) will set a horizontal spiral, up (0,1,0) a vertical SpiralType, forward (0,0,1) a forward/backward spiral.
+		/// Right (1,0,0) will set a horizontal spiral, up (0,1,0) a vertical spiral, forward (0,0,1) a forward/backward spiral.
 		/// You can also create your own direction (like upRight (1,1,0)).
 		/// Default: forward (0,0,1)</param>
 		/// <param name="mode">Type of rotation (default: SpiralMode.Expand)</param>
